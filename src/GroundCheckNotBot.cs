@@ -1,16 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Feeds grounding from a child trigger to PlayerBot in a parent.
+/// Feeds grounding from a child trigger to Player1 in a parent.
 /// </summary>
 public class GroundCheckNotBot : MonoBehaviour {
 
-    PlayerBot player;
+    Player1 player;
 
     // Use this for initialization
     void Start()
     {
-        player = gameObject.GetComponentInParent<PlayerBot>();
+        player = gameObject.GetComponentInParent<Player1>();
     }
 
     void OnTriggerEnter2D(Collider2D coll)

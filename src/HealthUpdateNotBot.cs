@@ -2,13 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Maps Player1's PlayerBot health and stamina onto UI fill bars.
+/// Maps Player1's health and stamina onto UI fill bars.
 /// </summary>
 public class HealthUpdateNotBot : MonoBehaviour
 {
     Image healthUIFiller;
     Image staminaUIFiller;
-    PlayerBot player;
+    Player1 player;
 
     // Use this for initialization
     void Start()
@@ -16,7 +16,7 @@ public class HealthUpdateNotBot : MonoBehaviour
         healthUIFiller = GameObject.Find("FillerHeartPlayer1").GetComponent<Image>();
         staminaUIFiller = GameObject.Find("FillerBlobPlayer1").GetComponent<Image>();
 
-        player = GameObject.Find("Player1").GetComponent<PlayerBot>();
+        player = GameObject.Find("Player1").GetComponent<Player1>();
 
     }
 

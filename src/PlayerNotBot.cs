@@ -73,7 +73,7 @@ public class PlayerNotBot : MonoBehaviour
     private Transform teleportationPoint1;
     private Transform teleportationPoint2;
 
-    private PlayerBot player2Bot;
+    private Player2 player2Bot;
     
     void Start()
     {
@@ -94,7 +94,7 @@ public class PlayerNotBot : MonoBehaviour
         healParticle = Resources.Load("Prefab/HealParticle") as GameObject;
         Projectile = Resources.Load("Prefab/ProjectilePlayer1") as GameObject;
         teleportingProjectile = Resources.Load("Prefab/ProjectileTeleportingPlayer1") as GameObject;
-        player2Bot = GameObject.Find("Player2").GetComponent<PlayerBot>();
+        player2Bot = GameObject.Find("Player2").GetComponent<Player2>();
 
         // The portal transforms are looked up only on Map5, so the teleport triggers expect to be
         // hit only on that map.
