@@ -1,0 +1,16 @@
+// Stand-in for Unity's UI components: the text and the fill that the scripts set; nothing is drawn.
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text;
+    }
+
+    public class Image : Behaviour
+    {
+        float fill = 1;
+
+        /// <summary>Kept between 0 and 1.</summary>
+        public float fillAmount { get => fill; set => fill = System.Math.Clamp(value, 0, 1); }
+    }
+}
