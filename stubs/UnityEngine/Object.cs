@@ -35,11 +35,13 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The first component of the type on an active object of the scene.</summary>
-        public static Object FindObjectOfType(Type type)
+        /// <summary>The components of the type on the active objects of the scene.</summary>
+        public static Object[] FindObjectsOfType(Type type)
         {
-            return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent(type)).FirstOrDefault(c => c != null);
+            return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent(type)).Where(c => c != null).ToArray();
         }
+
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
     }
 
     public class GameObject : Object
