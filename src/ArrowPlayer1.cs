@@ -22,8 +22,8 @@ public class ArrowPlayer1 : MonoBehaviour {
         player1 = GameObject.Find("Player1").GetComponent<Player1>();
         player2 = GameObject.Find("Player2").GetComponent<Player2>();
 
-        // Portal transforms are looked up only on these maps; elsewhere they stay null.
-        if (Application.loadedLevelName == "Map5" || Application.loadedLevelName == "Map5Bot")
+        // Portal transforms are looked up only on the Map5 scenes; elsewhere they stay null.
+        if (Application.loadedLevelName.StartsWith("Map5"))
         {
             teleportationPoint1 = GameObject.Find("TpToGreenSide").GetComponent<Transform>();
             teleportationPoint2 = GameObject.Find("TpToRedSide").GetComponent<Transform>();

@@ -23,8 +23,8 @@ public class ArrowPlayer2 : MonoBehaviour {
         player2 = GameObject.Find("Player2").GetComponent<Player2>();
         player1 = GameObject.Find("Player1").GetComponent<Player1>();
 
-        // Portals are found only on Map5, so on other maps a portal hit would use null transforms.
-        if (Application.loadedLevelName == "Map5")
+        // Portals are found only on the Map5 scenes, the only maps that have them.
+        if (Application.loadedLevelName.StartsWith("Map5"))
         {
             teleportationPoint1 = GameObject.Find("TpToGreenSide").GetComponent<Transform>();
             teleportationPoint2 = GameObject.Find("TpToRedSide").GetComponent<Transform>();

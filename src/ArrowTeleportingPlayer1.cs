@@ -27,8 +27,8 @@ public class ArrowTeleportingPlayer1 : MonoBehaviour {
         // An empty scene object used as scratch storage for the swap.
         teleportTo = GameObject.Find("TeleportToPoint");
 
-        // Portal transforms exist only on Map5; elsewhere they remain null.
-        if (Application.loadedLevelName == "Map5")
+        // Portal transforms exist only on the Map5 scenes; elsewhere they remain null.
+        if (Application.loadedLevelName.StartsWith("Map5"))
         {
             teleportationPoint1 = GameObject.Find("TpToGreenSide").GetComponent<Transform>();
             teleportationPoint2 = GameObject.Find("TpToRedSide").GetComponent<Transform>();

@@ -27,8 +27,8 @@ public class ArrowTeleportingPlayer2 : MonoBehaviour {
         // Scratch object holding a position during the swap.
         teleportTo = GameObject.Find("TeleportToPoint");
 
-        // Portals are looked up only on Map5.
-        if (Application.loadedLevelName == "Map5")
+        // Portals are looked up only on the Map5 scenes.
+        if (Application.loadedLevelName.StartsWith("Map5"))
         {
             teleportationPoint1 = GameObject.Find("TpToGreenSide").GetComponent<Transform>();
             teleportationPoint2 = GameObject.Find("TpToRedSide").GetComponent<Transform>();

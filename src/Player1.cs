@@ -99,9 +99,9 @@ public class Player1 : MonoBehaviour {
 
         player2 = GameObject.Find("Player2").GetComponent<Player2>();
 
-        // The teleport points are looked up only on these two maps, so the teleport triggers must
-        // not appear on any other map.
-        if (Application.loadedLevelName == "Map5" || Application.loadedLevelName == "Map5Stamina")
+        // The teleport points are looked up on every Map5 scene, the only maps with teleport
+        // triggers.
+        if (Application.loadedLevelName.StartsWith("Map5"))
         {
             teleportationPoint1 = GameObject.Find("TpToGreenSide").GetComponent<Transform>();
             teleportationPoint2 = GameObject.Find("TpToRedSide").GetComponent<Transform>();

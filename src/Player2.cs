@@ -72,9 +72,9 @@ public class Player2 : MonoBehaviour
         teleportingProjectile = Resources.Load("Prefab/ProjectileTeleportingPlayer2")  as GameObject;
         player1 = GameObject.Find("Player1").GetComponent<Player1>();
 
-        // The teleport points exist only on these maps, so elsewhere teleportationPoint1 and
+        // The teleport points exist only on the Map5 scenes, so elsewhere teleportationPoint1 and
         // teleportationPoint2 stay unset.
-        if(Application.loadedLevelName == "Map5" || Application.loadedLevelName == "Map5Stamina")
+        if(Application.loadedLevelName.StartsWith("Map5"))
         {
             teleportationPoint1 = GameObject.Find("TpToGreenSide").GetComponent<Transform>();
             teleportationPoint2 = GameObject.Find("TpToRedSide").GetComponent<Transform>();
