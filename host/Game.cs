@@ -58,7 +58,7 @@ public static class Game
         {
             args = method.GetParameters().Select((p, i) => Convert.ChangeType(words[i + 1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         }
-        catch (Exception e) when (e is FormatException || e is InvalidCastException)
+        catch (SystemException)
         {
             return false;
         }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,18 @@ public abstract class GameTest
         foreach (string line in lines)
             status = Game.Input(line);
         return status;
+    }
+
+    /// <summary>The most objects of that name seen at once, looking every half second.</summary>
+    protected static int MostAtOnce(string name, float seconds)
+    {
+        int most = 0;
+        for (float t = 0; t < seconds; t += 0.5f)
+        {
+            Type("wait 0.5");
+            most = System.Math.Max(most, Object.FindObjectsOfType(typeof(Transform)).Count(o => o.name == name));
+        }
+        return most;
     }
 
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();

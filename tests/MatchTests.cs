@@ -180,13 +180,7 @@ public class MatchTests : GameTest
         IAPManager.Instance.ProcessPurchase(new PurchaseEventArgs(new Product("map4unlock")));
         Load();
         Assert.Equal("Map4Stamina", Application.loadedLevelName);
-        int most = 0;
-        for (int i = 0; i < 70; i++)
-        {
-            Type("wait 0.5");
-            most = System.Math.Max(most, Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "Arrow(Clone)"));
-        }
-        Assert.Equal(25, most);
+        Assert.Equal(25, MostAtOnce("Arrow(Clone)", 35));
         Assert.True(Find<Animator>("Main Camera").GetBool("Shake"));
     }
 }

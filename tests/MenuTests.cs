@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -50,13 +49,7 @@ public class MapSelectTests : GameTest
         Assert.Null(GameObject.Find("FallingArrow"));
 
         Type("MapSelect.Next", "MapSelect.Next", "MapSelect.Next");
-        int most = 0;
-        for (int i = 0; i < 30; i++)
-        {
-            Type("wait 0.5");
-            most = System.Math.Max(most, Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "ArrowForMapSelect(Clone)"));
-        }
-        Assert.Equal(15, most);
+        Assert.Equal(15, MostAtOnce("ArrowForMapSelect(Clone)", 15));
         Assert.True(Find<Animator>("Main Camera").GetBool("Shake"));
     }
 }

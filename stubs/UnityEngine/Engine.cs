@@ -164,19 +164,16 @@ namespace UnityEngine
     }
 
     /// <summary>Holds the parameters that the scripts set; it plays no animation.</summary>
-    public class Animator : Behaviour
+    public class Animator : Component
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         public RuntimeAnimatorController runtimeAnimatorController;
 
-        public void SetBool(string name, bool value) => bools[name] = value;
+        public void SetBool(string name, bool value) => parameters[name] = value;
 
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && (bool)value;
 
-        public void SetInteger(string name, int value) => ints[name] = value;
-
-        public int GetInteger(string name) => ints.TryGetValue(name, out int value) ? value : 0;
+        public void SetInteger(string name, int value) => parameters[name] = value;
     }
 }

@@ -11,12 +11,12 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float gravityScale = 1;
-        public float mass = 1;
 
-        public void AddForce(Vector2 force) => velocity += force * (Engine.step / mass);
+        /// <summary>A body of mass 1: the force acts for one step.</summary>
+        public void AddForce(Vector2 force) => velocity += force * Engine.step;
     }
 
-    public class Collider2D : Behaviour
+    public class Collider2D : Component
     {
         public bool isTrigger;
     }
@@ -24,10 +24,9 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
 
-        internal Vector2 min => (Vector2)transform.position + offset + size * -0.5f;
-        internal Vector2 max => (Vector2)transform.position + offset + size * 0.5f;
+        internal Vector2 min => (Vector2)transform.position + size * -0.5f;
+        internal Vector2 max => (Vector2)transform.position + size * 0.5f;
     }
 
     public struct LayerMask
@@ -64,10 +63,10 @@ namespace UnityEngine
                 BoxCollider2D own = body.GetComponent<BoxCollider2D>();
                 foreach (BoxCollider2D solid in boxes.Where(b => !b.isTrigger && b.gameObject != body.gameObject && own != null && v.y < 0))
                 {
-                    float bottom = own.offset.y - own.size.y / 2, left = to.x + own.offset.x - own.size.x / 2;
-                    if (left + own.size.x > solid.min.x && left < solid.max.x && from.y + bottom >= solid.max.y - 1e-4f && to.y + bottom < solid.max.y)
+                    float half = own.size.y / 2;
+                    if (to.x + own.size.x / 2 > solid.min.x && to.x - own.size.x / 2 < solid.max.x && from.y - half >= solid.max.y - 1e-4f && to.y - half < solid.max.y)
                     {
-                        to.y = solid.max.y - bottom;
+                        to.y = solid.max.y + half;
                         v.y = 0;
                     }
                 }

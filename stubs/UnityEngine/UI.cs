@@ -1,12 +1,12 @@
 // Stand-in for Unity's UI components: the text and the fill that the scripts set; nothing is drawn.
 namespace UnityEngine.UI
 {
-    public class Text : Behaviour
+    public class Text : Component
     {
         public string text;
     }
 
-    public class Image : Behaviour
+    public class Image : Component
     {
         float fill = 1;
 
