@@ -190,12 +190,16 @@ public static class Game
         {
             p2.AddComponent<Bot>().playerLayer = 1 << p1.layer;
             GameObject.Find("GroundCheckPlayer1").AddComponent<GroundCheckNotBot>();
+            Make("HealthBarsPlayer1").AddComponent<HealthUpdateNotBot>();
             Box(Make("JumpRight", -9, 1), 1, 2, true);
             Box(Make("JumpLeft", 9, 1), 1, 2, true);
             Box(Make("JumpRightorLeft", 0, 1), 1, 2, true);
         }
         else
+        {
             GameObject.Find("GroundCheckPlayer1").AddComponent<GroundCheckPlayer1>();
+            Make("HealthBarsPlayer1").AddComponent<HealthAndStaminaUpdaterPlayer1>();
+        }
         GameObject.Find("GroundCheckPlayer2").AddComponent<GroundCheckPlayer2>();
         Make("UIAnimator").AddComponent<Animator>();
         foreach (string player in new[] { "Player1", "Player2" })
@@ -207,10 +211,6 @@ public static class Game
         }
         Box(Make("PotionRed", 7, 0.5f, "PotionPlayer1"), 0.5f, 0.5f, true);
         Box(Make("PotionGreen", -7, 0.5f, "PotionPlayer2"), 0.5f, 0.5f, true);
-        if (bot)
-            Make("HealthBarsPlayer1").AddComponent<HealthUpdateNotBot>();
-        else
-            Make("HealthBarsPlayer1").AddComponent<HealthAndStaminaUpdaterPlayer1>();
         Make("HealthBarsPlayer2").AddComponent<HealthAndStaminaUpdaterPlayer2>();
         Make("PushPlayer").AddComponent<PushPlayer>();
         Make("TeleportToPoint");
