@@ -44,6 +44,7 @@ public class Player1 : MonoBehaviour {
     bool Tank;
     bool Archer;
     bool Devil;
+    bool loadingMap;
 
     public float Health;
     public float Stamina;
@@ -290,8 +291,8 @@ public class Player1 : MonoBehaviour {
             Health = 100;
         }
 
-        // This check runs every physics step while a fighter is down, so LoadMap is started again
-        // each step. Each copy waits 3 s and then loads MapSelect.
+        // This check runs every physics step while a fighter is down, but LoadMap is started only
+        // once. It waits 3 s and then loads MapSelect.
         if (Health <= 0 || player2.Health <= 0)
         {
             attackButton.active = false;
@@ -301,7 +302,11 @@ public class Player1 : MonoBehaviour {
             blockButton.active = false;
             shootButton.active = false;
 
-            StartCoroutine("LoadMap");
+            if (loadingMap == false)
+            {
+                loadingMap = true;
+                StartCoroutine("LoadMap");
+            }
 
             if (Health <= 0)
             {

@@ -37,6 +37,7 @@ public class Player2 : MonoBehaviour
     public bool isBot;
     public bool canJump = true;
     private bool Tank, Archer, Devil;
+    private bool loadingMap;
     public float Health, Stamina, StaminaIncrease;
     private GameObject attackButton, jumpButton, leftButton, rightButton, blockButton,shootButton;
     private GameObject Projectile;
@@ -112,8 +113,8 @@ public class Player2 : MonoBehaviour
             anim.runtimeAnimatorController = Resources.Load("Animation/Player2Devil") as RuntimeAnimatorController; ;
         }
 
-        // This runs after the character checks, so a bot is always a Tank whatever index was
-        // saved.
+        // This runs after the character checks, so a bot is always a Tank, and only a Tank,
+        // whatever index was saved.
         if(isBot)
         {
             speed = 3.5f;
@@ -121,6 +122,8 @@ public class Player2 : MonoBehaviour
             Health = 100;
             Stamina = 100;
             Tank = true;
+            Archer = false;
+            Devil = false;
             anim.runtimeAnimatorController = Resources.Load("Animation/Player2Tank") as RuntimeAnimatorController;
         }
     }
@@ -267,7 +270,11 @@ public class Player2 : MonoBehaviour
                 shootButton.active = false;
             }
 
-            StartCoroutine("LoadMap");
+            if (loadingMap == false)
+            {
+                loadingMap = true;
+                StartCoroutine("LoadMap");
+            }
 
             if (Health <= 0)
             {

@@ -46,6 +46,7 @@ public class PlayerNotBot : MonoBehaviour
     private bool Tank;
     private bool Archer;
     private bool Devil;
+    private bool loadingMap;
 
 
 
@@ -298,7 +299,11 @@ public class PlayerNotBot : MonoBehaviour
             rightButton.active = false;
             blockButton.active = false;
             shootButton.active = false;
-            StartCoroutine("LoadMap");
+            if (loadingMap == false)
+            {
+                loadingMap = true;
+                StartCoroutine("LoadMap");
+            }
 
             if(Health <= 0)
             {      
