@@ -97,9 +97,9 @@ public class PlayerNotBot : MonoBehaviour
         teleportingProjectile = Resources.Load("Prefab/ProjectileTeleportingPlayer1") as GameObject;
         player2Bot = GameObject.Find("Player2").GetComponent<Player2>();
 
-        // The portal transforms are looked up only on Map5, so the teleport triggers expect to be
-        // hit only on that map.
-        if(Application.loadedLevelName == "Map5")
+        // The portal transforms are looked up on every Map5 scene, the only maps whose teleport
+        // triggers can be hit.
+        if(Application.loadedLevelName.StartsWith("Map5"))
         {
             teleportationPoint1 = GameObject.Find("TpToGreenSide").GetComponent<Transform>();
             teleportationPoint2 = GameObject.Find("TpToRedSide").GetComponent<Transform>();
